@@ -15,8 +15,7 @@ namespace SELBEVAN.LimitsCounter.Client
 		}
 
 		/// <summary>
-		/// Filled as node key then record key, inserted without escaping, so keys holding '/' or
-		/// '?' change the path.
+		/// Filled as node key then record key, each escaped.
 		/// </summary>
 		const string _apiAddAddr = "api/v1/limits/{0}/{1}";
 
@@ -28,7 +27,7 @@ namespace SELBEVAN.LimitsCounter.Client
 				DefaultRequestHeaders = { Accept = { new MediaTypeWithQualityHeaderValue("application/json") } }
 			};
 
-			string url = String.Format(_apiAddAddr, nodeKey, recordKey);
+			string url = String.Format(_apiAddAddr, Uri.EscapeDataString(nodeKey), Uri.EscapeDataString(recordKey));
 
 			// Posts with no body; the route alone identifies the record.
 			HttpResponseMessage resp = await client.PostAsync(url, null);
@@ -52,7 +51,7 @@ namespace SELBEVAN.LimitsCounter.Client
 			};
 
 			// Same route as adding, with "/status" appended.
-			string url = String.Format(_apiAddAddr, nodeKey, recordKey) + "/status" ;
+			string url = String.Format(_apiAddAddr, Uri.EscapeDataString(nodeKey), Uri.EscapeDataString(recordKey)) + "/status" ;
 
 			HttpResponseMessage resp = await client.GetAsync(url);
 			if (resp.IsSuccessStatusCode)

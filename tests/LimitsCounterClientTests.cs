@@ -18,21 +18,21 @@ public class LimitsCounterClientTests
 	public async Task AddingIsRefusedOnceTheLimitIsReached()
 	{
 		LimitsCounterClient client = await StartServerAsync();
-		Assert.True(await client.AddLimitAsync("n", "r"));
-		Assert.True(await client.AddLimitAsync("n", "r"));
-		Assert.False(await client.AddLimitAsync("n", "r"));
-		Assert.True(await client.AddLimitAsync("n", "other"));
+		Assert.True(await client.AddLimitAsync("n", "a?b/c"));
+		Assert.True(await client.AddLimitAsync("n", "a?b/c"));
+		Assert.False(await client.AddLimitAsync("n", "a?b/c"));
+		Assert.True(await client.AddLimitAsync("n", "a"));
 	}
 
 	[Fact]
 	public async Task StatusCountsUsesAndBlocksAtTheLimit()
 	{
 		LimitsCounterClient client = await StartServerAsync();
-		await client.AddLimitAsync("n", "r");
-		LimiterStatusResult status = await client.GetStatusAsync("n", "r");
+		await client.AddLimitAsync("n", "a?b/c");
+		LimiterStatusResult status = await client.GetStatusAsync("n", "a?b/c");
 		Assert.Equal((2, 1, false), (status.Limit, status.CurrentLimit, status.IsBlocked));
-		await client.AddLimitAsync("n", "r");
-		Assert.True((await client.GetStatusAsync("n", "r")).IsBlocked);
+		await client.AddLimitAsync("n", "a?b/c");
+		Assert.True((await client.GetStatusAsync("n", "a?b/c")).IsBlocked);
 	}
 
 	[Fact]
