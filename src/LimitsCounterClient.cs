@@ -21,7 +21,7 @@ namespace SELBEVAN.LimitsCounter.Client
 
 		public async Task<bool> AddLimitAsync(string nodeKey, string recordKey)
 		{
-			HttpClient client = new HttpClient()
+			using HttpClient client = new HttpClient()
 			{
 				BaseAddress = new Uri(_baseAddr),
 				DefaultRequestHeaders = { Accept = { new MediaTypeWithQualityHeaderValue("application/json") } }
@@ -30,7 +30,7 @@ namespace SELBEVAN.LimitsCounter.Client
 			string url = String.Format(_apiAddAddr, Uri.EscapeDataString(nodeKey), Uri.EscapeDataString(recordKey));
 
 			// Posts with no body; the route alone identifies the record.
-			HttpResponseMessage resp = await client.PostAsync(url, null);
+			using HttpResponseMessage resp = await client.PostAsync(url, null);
 			// A non-success status returns false instead of throwing, so callers cannot tell a
 			// refused use from a failed call.
 			if (resp.IsSuccessStatusCode)
@@ -44,7 +44,7 @@ namespace SELBEVAN.LimitsCounter.Client
 
 		public async Task<LimiterStatusResult> GetStatusAsync(string nodeKey, string recordKey)
 		{
-			HttpClient client = new HttpClient()
+			using HttpClient client = new HttpClient()
 			{
 				BaseAddress = new Uri(_baseAddr),
 				DefaultRequestHeaders = { Accept = { new MediaTypeWithQualityHeaderValue("application/json") } }
@@ -53,7 +53,7 @@ namespace SELBEVAN.LimitsCounter.Client
 			// Same route as adding, with "/status" appended.
 			string url = String.Format(_apiAddAddr, Uri.EscapeDataString(nodeKey), Uri.EscapeDataString(recordKey)) + "/status" ;
 
-			HttpResponseMessage resp = await client.GetAsync(url);
+			using HttpResponseMessage resp = await client.GetAsync(url);
 			if (resp.IsSuccessStatusCode)
 			{
 				LimiterStatusResult statusResult = await resp.Content.ReadAsAsync<LimiterStatusResult>();
